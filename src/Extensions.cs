@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// Shortcuts for GetComponent on a GameObject or Transform. Each returns null when that component
@@ -31,5 +32,42 @@ internal static class Extensions
 		return getAnimaatora.GetComponent<SpriteRenderer>() as SpriteRenderer;
 	}
 
+	public static void PlayFromStart(this Animation animation, string clip){
+		animation[clip].normalizedTime = 0;
+		animation[clip].speed = 1;
+		animation.Play(clip);
+	}
+
+	public static void PlayFromEnd(this Animation animation, string clip){
+		animation[clip].normalizedTime = 1;
+		animation[clip].speed = -1;
+		animation.Play(clip);
+	}
+
+	/// <summary>
+	/// Holds the clip at its first frame.
+	/// </summary>
+	public static void SetOnStart(this Animation animation, string clip){
+		animation[clip].normalizedTime = 0;
+		animation[clip].speed = 0;
+		animation.Play(clip);
+	}
+
+	/// <summary>
+	/// One scroll step of a shop row: force below zero plays the clip forward. A row that passes an
+	/// end of the clip comes in at the other end and shows the cards one row count (5) on or back.
+	/// </summary>
+	public static IEnumerator PlayFrame(this Animation animation, string clip, float force, int frames, ShopKartica kartica){
+		AnimationState state = animation[clip];
+		state.normalizedTime -= force / frames;
+		if(state.normalizedTime > 1){
+			state.normalizedTime -= 1;
+			kartica.MyCurrentCardNum -= 5;
+		}else if(state.normalizedTime < 0){
+			state.normalizedTime += 1;
+			kartica.MyCurrentCardNum += 5;
+		}
+		yield break;
+	}
 
 }

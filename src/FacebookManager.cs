@@ -198,7 +198,7 @@ public class FacebookManager : MonoBehaviour
             Debug.Log("Login canceled by user");
             // isLogin tells a plain login apart from one started by sharing or by opening the
             // page, which re-prompts only for a plain login.
-            if (!isLogin && !PlayerPrefs.HasKey("LogInPrice"))
+            if (isLogin && !PlayerPrefs.HasKey("LogInPrice"))
             {
                 ShowLogInPopUp();
             }

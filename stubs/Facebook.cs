@@ -1,0 +1,123 @@
+// Stand-in for the Facebook SDK, a sign-in and payment service that is not on this machine. It
+// answers as the service would, on a later frame as over a network: a login grants what it asks
+// for, /me/permissions lists what was granted, me/photos keeps what a logged-in user with
+// publish_actions posts, and Canvas.Pay always answers unpaid. MiniJSON hands on to System.Text.Json.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+	public delegate void InitDelegate();
+	public delegate void HideUnityDelegate(bool isUnityShown);
+	public delegate void FacebookDelegate<T>(T result);
+	public enum HttpMethod { GET, POST }
+
+	public interface IResult
+	{
+		string Error { get; }
+		string RawResult { get; }
+	}
+
+	public interface ILoginResult : IResult { }
+	public interface IGraphResult : IResult { }
+	public interface IPayResult : IResult { }
+
+	class Result : ILoginResult, IGraphResult, IPayResult
+	{
+		public string Error { get; set; }
+		public string RawResult { get; set; }
+		public override string ToString() { return RawResult; }
+	}
+
+	public static class FB
+	{
+		static readonly HashSet<string> granted = new HashSet<string>();
+		public static readonly List<WWWForm> photos = new List<WWWForm>();
+		/// <summary>Set only by tests: "cancel" or "error" ends the next login that way.</summary>
+		public static string NextLogin;
+
+		public static bool IsLoggedIn { get; private set; }
+
+		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity, string authResponse)
+		{
+			Engine.Later(() => onInitComplete());
+		}
+
+		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) { LogIn(permissions, callback); }
+		public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) { LogIn(permissions, callback); }
+
+		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		{
+			string outcome = NextLogin;
+			NextLogin = null;
+			Debug.Log("FB login asked for " + string.Join(",", permissions));
+			Engine.Later(() =>
+			{
+				if (outcome == null)
+				{
+					IsLoggedIn = true;
+					granted.UnionWith(permissions);
+				}
+				callback(new Result { Error = outcome == "error" ? "login failed" : null, RawResult = outcome ?? "{\"granted\":\"" + string.Join(",", granted) + "\"}" });
+			});
+		}
+
+		public static void LogOut()
+		{
+			IsLoggedIn = false;
+			granted.Clear();
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
+		{
+			Result result = new Result();
+			if (query == "/me/permissions")
+				result.RawResult = "{\"data\":[" + string.Join(",", granted.Select(p => "{\"permission\":\"" + p + "\",\"status\":\"granted\"}")) + "]}";
+			else if (query == "me/photos" && granted.Contains("publish_actions"))
+			{
+				photos.Add(formData);
+				result.RawResult = "{\"id\":\"" + photos.Count + "\"}";
+			}
+			else
+				result.Error = result.RawResult = "(#200) " + query + " needs a login with publish_actions";
+			Engine.Later(() => callback(result));
+		}
+
+		public static class Canvas
+		{
+			public static void Pay(string product, string action, int quantity, int? quantityMin, int? quantityMax, string requestId, string pricepointId, string testCurrency, FacebookDelegate<IPayResult> callback)
+			{
+				Debug.Log("Canvas.Pay " + product);
+				Engine.Later(() => callback(new Result { Error = "unpaid", RawResult = "{\"status\":\"unpaid\"}" }));
+			}
+		}
+	}
+}
+
+namespace Facebook.MiniJSON
+{
+	public static class Json
+	{
+		/// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;.</summary>
+		public static object Deserialize(string json)
+		{
+			using (JsonDocument document = JsonDocument.Parse(json)) return Convert(document.RootElement);
+		}
+
+		static object Convert(JsonElement e)
+		{
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+				case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number: return e.TryGetInt64(out long l) ? l : (object)e.GetDouble();
+				case JsonValueKind.True: return true;
+				case JsonValueKind.False: return false;
+				default: return null;
+			}
+		}
+	}
+}
