@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Shortcuts for GetComponent on a GameObject or Transform. Each returns null when that component
-/// is missing.
+/// is missing. Also the Animation plays that the scripts use.
 /// </summary>
 internal static class Extensions
 {

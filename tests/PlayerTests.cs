@@ -116,20 +116,24 @@ public class PlayerTests : GameTest
 		GameObject like = GameObject.Find("Like");
 		Send("FacebookManager", "UserLogin");
 		Send("FacebookManager", "OpenPage");
-		Assert.Equal(1, Count("OpenURL fb://page/YOUR_PAGE_ID"));
-		Thread.Sleep(1100);
-		Program.Frames(2);
-		Assert.Equal(1, Count("OpenURL https://www.facebook.com/pages/Example-Page/YOUR_PAGE_ID"));
-
 		for (int i = 0; i < 2; i++)
 		{
 			Engine.Pause(true);
 			Engine.Pause(false);
 		}
+		Thread.Sleep(1100);
+		Program.Frames(2);
+		Assert.Equal(1, Count("OpenURL fb://page/YOUR_PAGE_ID"));
+		Assert.Equal(0, Count("OpenURL https://www.facebook.com/pages/Example-Page/YOUR_PAGE_ID"));
 		Assert.Equal(1320, MyPlayer.myMoney);
 		Assert.True(PlayerPrefs.HasKey("LikeStranica"));
 		Get<FacebookManager>("FacebookManager").SetActiveLikeFacebook(like, true);
 		Assert.False(like.activeSelf);
+
+		Send("FacebookManager", "OpenPage");
+		Thread.Sleep(1100);
+		Program.Frames(2);
+		Assert.Equal(1, Count("OpenURL https://www.facebook.com/pages/Example-Page/YOUR_PAGE_ID"));
 	}
 
 	[Fact]
