@@ -10,6 +10,9 @@ using System.Xml;
 /// </summary>
 public static class Parser {
 
+	// A bought item is recorded in PlayerPrefs under this prefix and its id.
+	private const string boughtKey = "kupljen_";
+
 	public static Dictionary<string, List<object>> shopItems = new Dictionary<string, List<object>>();
 
 	// Set by the hand's code, which is not part of this project; their defaults stand.
@@ -61,7 +64,7 @@ public static class Parser {
 			return false;
 		}
 		MyPlayer.SpentMoney(price);
-		PlayerPrefs.SetInt("kupljen_" + id, 1);
+		PlayerPrefs.SetInt(boughtKey + id, 1);
 		PlayerPrefs.Save();
 		return true;
 	}
@@ -72,16 +75,16 @@ public static class Parser {
 	public static void SetFreeItems(){
 		bool unlockAll = PlayerPrefs.GetInt("unlockAll") == 1;
 		foreach(LakItem item in shopItems["LAKOVI"]){
-			if(unlockAll || PlayerPrefs.HasKey("kupljen_" + item.idLak)) item.price = 0;
+			if(unlockAll || PlayerPrefs.HasKey(boughtKey + item.idLak)) item.price = 0;
 		}
 		foreach(PaternItem item in shopItems["PATERNS"]){
-			if(unlockAll || PlayerPrefs.HasKey("kupljen_" + item.idPatern)) item.price = 0;
+			if(unlockAll || PlayerPrefs.HasKey(boughtKey + item.idPatern)) item.price = 0;
 		}
 		foreach(StikerItem item in shopItems["STICKERS"]){
-			if(unlockAll || PlayerPrefs.HasKey("kupljen_" + item.idStiker)) item.price = 0;
+			if(unlockAll || PlayerPrefs.HasKey(boughtKey + item.idStiker)) item.price = 0;
 		}
 		foreach(CirkonItem item in shopItems["CIRKONI"].Concat(shopItems["JEWELS"])){
-			if(unlockAll || PlayerPrefs.HasKey("kupljen_" + item.id)) item.price = 0;
+			if(unlockAll || PlayerPrefs.HasKey(boughtKey + item.id)) item.price = 0;
 		}
 	}
 
