@@ -65,7 +65,7 @@ public class FacebookManager : MonoBehaviour
         Parser.readXMLShopItems();
         FB.Init(this.OnInitComplete, this.OnHideUnity, null);
 
-        // Read right after FB.Init starts, before OnInitComplete has run.
+        // Read right after FB.Init starts, before OnInitComplete has run, which reads it again.
         if (FB.IsLoggedIn)
         {
             Ulogovan = true;
@@ -112,6 +112,8 @@ public class FacebookManager : MonoBehaviour
     {
         Debug.Log("FB.Init completed: Is user logged in? " + FB.IsLoggedIn);
         isInit = true;
+        Ulogovan = FB.IsLoggedIn;
+        SetLoginButtonText(Ulogovan);
         // A login asked for through AutoLogin before init finished is run here.
         if (callLogin)
         {
@@ -296,6 +298,11 @@ public class FacebookManager : MonoBehaviour
                 // Reads the permission list from the raw JSON and expects a "data" array of
                 // entries with "permission" and "status".
                 Dictionary<string, object> dict = Facebook.MiniJSON.Json.Deserialize(response.RawResult) as Dictionary<string, object>;
+                if (dict == null || !dict.ContainsKey("data"))
+                {
+                    GameObject.Find("PopupAlert").GetComponent<AlertMessage>().SetAlertText(LanguageManager.postError);
+                    return;
+                }
                 // Stays true only when publish_actions is not listed at all.
                 bool isContainPublishAction = true;
                 foreach (Dictionary<string, object> data in ((List<System.Object>)dict["data"]))
@@ -316,6 +323,7 @@ public class FacebookManager : MonoBehaviour
                             permissions = new List<string>() { "publish_actions" };
 
                             FB.LogInWithPublishPermissions(permissions, this.LoginCallback);
+                            return;
                         }
                         else
                         {

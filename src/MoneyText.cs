@@ -35,8 +35,8 @@ public class MoneyText : MonoBehaviour {
 	private void EndEvent(){
 		if(this.gameObject.GetComponent<Animation>()["Kinta odbrojava"].speed == 1){
 			if(tempMoney < moneyToAdd){		
-				// Counts up a tenth at a time: 250 gives 25 per step, so ten steps.
-				tempMoney = tempMoney+(moneyToAdd/10); 
+				// Counts up a tenth at a time, at least 1: 250 gives 25 per step, so ten steps.
+				tempMoney = tempMoney+Mathf.Max(1, moneyToAdd/10); 
 				if(tempMoney>moneyToAdd){
 					tempMoney = moneyToAdd;
 				}				

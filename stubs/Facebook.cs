@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK, a sign-in and payment service that is not on this machine. It
 // answers as the service would, on a later frame as over a network: a login grants what it asks
-// for, /me/permissions lists what was granted, me/photos keeps what a logged-in user with
+// for and is kept for the next run, which loads it in Init; /me/permissions lists what was granted
+// and what a logged-in user refused, me/photos keeps what a logged-in user with
 // publish_actions posts, and Canvas.Pay always answers unpaid. MiniJSON hands on to System.Text.Json.
 using System.Collections.Generic;
 using System.Linq;
@@ -34,15 +35,20 @@ namespace Facebook.Unity
 	public static class FB
 	{
 		static readonly HashSet<string> granted = new HashSet<string>();
+		static readonly HashSet<string> declined = new HashSet<string>();
+		static bool loggedIn;
 		public static readonly List<WWWForm> photos = new List<WWWForm>();
 		/// <summary>Set only by tests: "cancel" or "error" ends the next login that way.</summary>
 		public static string NextLogin;
+		/// <summary>Set false only by tests, for a new run of the program.</summary>
+		public static bool IsInitialized;
 
-		public static bool IsLoggedIn { get; private set; }
+		/// <summary>The kept login counts only once Init has loaded it.</summary>
+		public static bool IsLoggedIn { get { return IsInitialized && loggedIn; } }
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity, string authResponse)
 		{
-			Engine.Later(() => onInitComplete());
+			Engine.Later(() => { IsInitialized = true; onInitComplete(); });
 		}
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) { LogIn(permissions, callback); }
@@ -57,24 +63,28 @@ namespace Facebook.Unity
 			{
 				if (outcome == null)
 				{
-					IsLoggedIn = true;
+					loggedIn = true;
 					granted.UnionWith(permissions);
+					declined.ExceptWith(permissions);
 				}
+				else if (outcome == "cancel" && IsLoggedIn)
+					declined.UnionWith(permissions);
 				callback(new Result { Error = outcome == "error" ? "login failed" : null, RawResult = outcome ?? "{\"granted\":\"" + string.Join(",", granted) + "\"}" });
 			});
 		}
 
 		public static void LogOut()
 		{
-			IsLoggedIn = false;
+			loggedIn = false;
 			granted.Clear();
+			declined.Clear();
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
 		{
 			Result result = new Result();
 			if (query == "/me/permissions")
-				result.RawResult = "{\"data\":[" + string.Join(",", granted.Select(p => "{\"permission\":\"" + p + "\",\"status\":\"granted\"}")) + "]}";
+				result.RawResult = "{\"data\":[" + string.Join(",", granted.Select(p => Permission(p, "granted")).Concat(declined.Select(p => Permission(p, "declined")))) + "]}";
 			else if (query == "me/photos" && granted.Contains("publish_actions"))
 			{
 				photos.Add(formData);
@@ -84,6 +94,8 @@ namespace Facebook.Unity
 				result.Error = result.RawResult = "(#200) " + query + " needs a login with publish_actions";
 			Engine.Later(() => callback(result));
 		}
+
+		static string Permission(string name, string status) { return "{\"permission\":\"" + name + "\",\"status\":\"" + status + "\"}"; }
 
 		public static class Canvas
 		{
@@ -103,6 +115,7 @@ namespace Facebook.MiniJSON
 		/// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;.</summary>
 		public static object Deserialize(string json)
 		{
+			if (json == null) return null;
 			using (JsonDocument document = JsonDocument.Parse(json)) return Convert(document.RootElement);
 		}
 

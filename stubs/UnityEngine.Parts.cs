@@ -50,7 +50,11 @@ namespace UnityEngine
 
 	public struct RaycastHit { public Collider collider; }
 
-	public static class Mathf { public static float Abs(float f) { return Math.Abs(f); } }
+	public static class Mathf
+	{
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+	}
 
 	public static class Random
 	{

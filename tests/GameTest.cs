@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Console.SetOut(log);
+		FB.LogOut();
 		Launch();
 	}
 
@@ -28,11 +29,11 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefs);
 	}
 
-	/// <summary>A new run of the program: only the saved PlayerPrefs are left of the last one.</summary>
+	/// <summary>A new run of the program: only the saved PlayerPrefs and the kept login are left of the last one.</summary>
 	protected void Launch(int frames = 3)
 	{
 		Engine.Reset();
-		FB.LogOut();
+		FB.IsInitialized = false;
 		FB.photos.Clear();
 		PlayerPrefs.path = prefs;
 		Engine.LoadScene(Scenes.Menu);

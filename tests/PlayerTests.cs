@@ -36,6 +36,8 @@ public class PlayerTests : GameTest
 		Assert.Equal("login successful", Text("PopupAlert"));
 		Assert.Equal(19.1f, PopupY());
 		Assert.Equal(1200, MyPlayer.myMoney);
+		Launch();
+		Assert.Equal("log out", LoginButton());
 
 		Send("FacebookManager", "UserLogOut");
 		Send("FacebookManager", "AutoLogin");
@@ -91,11 +93,14 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void RefusedPublishPermissionIsNotAskedAgainInALoop()
 	{
+		Salon();
 		Send("FacebookManager", "UserLogin");
 		FB.NextLogin = "cancel";
 		Send("FacebookManager", "SharePost");
+		FB.NextLogin = "cancel";
+		Send("FacebookManager", "SharePost");
 		Program.Frames(20);
-		Assert.Equal(1, Count("FB login asked for publish_actions"));
+		Assert.Equal(2, Count("FB login asked for publish_actions"));
 		Assert.Empty(FB.photos);
 	}
 
@@ -182,6 +187,9 @@ public class PlayerTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("myMoney"));
 		Assert.True(MyPlayer.isEnoughMoney(0));
 		Assert.False(MyPlayer.isEnoughMoney(1));
+		MyPlayer.AddMoney(5);
+		Program.Frames(100);
+		Assert.Equal("5", Text("New Text"));
 	}
 
 	[Fact]
