@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// One wrapping card of three slots; the card index picks which run of items the slots show.
@@ -178,7 +177,5 @@ public class ShopKartica : MonoBehaviour {
             }
         }
 	}
-	
-	private static Dictionary<string, int> dk;
 
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Drives the shop's five card rows as one scrolling list: a drag adds to a momentum value, the
@@ -24,7 +23,6 @@ public class ShopKarticeManager : MonoBehaviour
     private bool isScrollMode;
     private Vector3 myOldPosition;
     public static ShopItem pressedShopItem = null;
-    private static Dictionary<string, int> dl;
     private string karticaScrol = "SCROLL shopa";
     private string lastCategory = "null";
 
@@ -140,7 +138,7 @@ public class ShopKarticeManager : MonoBehaviour
     {
         // Screen pixels per world unit of the orthographic camera; 1080 pixels over an
         // orthographic size of 5 gives 108.
-        aspectRatio = (float)Screen.height / (float)(kamera.GetComponent<Camera>().orthographicSize * 2);
+        aspectRatio = Screen.height / (kamera.GetComponent<Camera>().orthographicSize * 2);
     }
 
     public void setStartPosition()
