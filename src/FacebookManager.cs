@@ -236,15 +236,15 @@ public class FacebookManager : MonoBehaviour
     private void UploadPhotoOnFacebook()
     {
 
-        Transform cetiri = GameObject.Find("PHOTO MODE SHARE").transform;
-        Texture2D texture2 = cetiri.FindChild("Photo_0").GetChild(0).GetComponent<Renderer>().material.mainTexture as Texture2D;
+        Transform photoModeShare = GameObject.Find("PHOTO MODE SHARE").transform;
+        Texture2D texture = photoModeShare.FindChild("Photo_0").GetChild(0).GetComponent<Renderer>().material.mainTexture as Texture2D;
 
-        if (texture2 == null)
+        if (texture == null)
         {
             Debug.Log("Textura je prazna");
             return;
         }
-        byte[] screenshot = texture2.EncodeToPNG();
+        byte[] screenshot = texture.EncodeToPNG();
         Debug.Log("Textura je :" + screenshot.Length);
 
         WWWForm wwwForm = new WWWForm();
