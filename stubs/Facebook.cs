@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK, a sign-in and payment service that is not on this machine. It
 // answers as the service would, on a later frame as over a network: a login grants what it asks
-// for and is kept until LogOut, counting only once Init has completed; /me/permissions lists what was granted
-// and what a logged-in user refused, me/photos keeps what a logged-in user with
+// for and is kept until LogOut, counting only once Init has completed; /me/permissions lists what
+// was granted and what a logged-in user refused, me/photos keeps what a logged-in user with
 // publish_actions posts, and Canvas.Pay always answers unpaid. MiniJSON hands on to System.Text.Json.
 using System.Collections.Generic;
 using System.Linq;
